@@ -333,6 +333,9 @@ public class Game : MonoBehaviour {
 			// Was the ball kicked?
 			if (m_ball.Shooted)
 			{
+				// Mark where a kick without a goal first lands
+				if (m_ball.CurveEnabled && !WasGoal)
+					InstanceMarkerMiss (m_ball.transform.position);
 				// Stop curving
 				m_ball.CurveEnabled = false;
 			}
@@ -357,6 +360,7 @@ public class Game : MonoBehaviour {
 	protected virtual void Goal()
 	{
 		m_wasGoal = true;
+		InstanceMarkerSuccess (m_ball.transform.position);
 	}
 
 	// Instances a marker showing that the goal was captured

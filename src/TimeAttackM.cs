@@ -1,7 +1,6 @@
 using UnityEngine;
 using AlbeTix.IxviRo;
 using Market;
-using I2.Loc;
 
 /// <summary>
 /// Time-attack mode: each goal or target hit adds time and score; when the clock runs out a

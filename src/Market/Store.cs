@@ -452,6 +452,10 @@ namespace Market{
 
         public void RestoreTransactions()
         {
+            OpenIABEventManager.transactionRestoredEvent += TransactionRestored;
+            OpenIABEventManager.restoreSucceededEvent += RestoreSucceeded;
+            OpenIABEventManager.restoreFailedEvent += RestoreFailed;
+            OnePF.OpenIAB.restoreTransactions();
         }
 
         void TransactionRestored(string sku)

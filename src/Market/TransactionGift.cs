@@ -11,7 +11,7 @@ namespace Market{
 		public event TransactionHandler Success;
 		public event TransactionHandler Fail;
 
-		public TransactionGift(float quantity, Ticket ticket, bool buyOnce){
+		public TransactionGift(float quantity, Ticket ticket, bool buyOnce = false){
 			m_quantity = quantity;
 			m_ticket = ticket;
 			m_buyOnce = buyOnce;

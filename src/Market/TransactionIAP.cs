@@ -12,7 +12,7 @@ namespace Market{
 		#endregion
 
 		#region Ctors
-		public TransactionIAP(Ticket ticket, bool buyOnce){
+		public TransactionIAP(Ticket ticket, bool buyOnce = false){
 			m_ticket = ticket;
 			m_buyOnce = buyOnce;
 

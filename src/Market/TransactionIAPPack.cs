@@ -18,7 +18,7 @@ namespace Market
 
         #region Ctors
         public TransactionIAPPack(Ticket ticket, IEnumerable<ITransaction> items,
-            bool buyOnce)
+            bool buyOnce = false)
         {
             m_ticket = ticket;
             m_buyOnce = buyOnce;
@@ -139,18 +139,27 @@ namespace Market
                 if (Success != null)
                     Success(this);
             }
+            IAPListener.GetInstance().PurchaseSucceded -= PurchaseSucceded;
+            IAPListener.GetInstance().PurchaseFailed -= PurchaseFailed;
+            IAPListener.GetInstance().BillingNotSupported -= BillingNotSupported;
         }
 
         protected virtual void PurchaseFailed(int codError, string obj)
         {
             if (Fail != null)
                 Fail(this);
+            IAPListener.GetInstance().PurchaseSucceded -= PurchaseSucceded;
+            IAPListener.GetInstance().PurchaseFailed -= PurchaseFailed;
+            IAPListener.GetInstance().BillingNotSupported -= BillingNotSupported;
         }
 
         protected virtual void BillingNotSupported(string obj)
         {
             if (Fail != null)
                 Fail(this);
+            IAPListener.GetInstance().PurchaseSucceded -= PurchaseSucceded;
+            IAPListener.GetInstance().PurchaseFailed -= PurchaseFailed;
+            IAPListener.GetInstance().BillingNotSupported -= BillingNotSupported;
         }
         #endregion
 

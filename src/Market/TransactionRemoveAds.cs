@@ -4,7 +4,7 @@ namespace Market
 {
     public class TransactionRemoveAds : TransactionIAP
     {
-        public TransactionRemoveAds(Ticket ticket, bool buyOnce)
+        public TransactionRemoveAds(Ticket ticket, bool buyOnce = false)
             : base(ticket, buyOnce)
         {
 

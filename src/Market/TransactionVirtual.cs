@@ -13,7 +13,7 @@ namespace Market{
 		public event TransactionHandler Success;
 		public event TransactionHandler Fail;
 
-		public TransactionVirtual(float price, float quantity, Ticket ticket, Currency currency, bool buyOnce){
+		public TransactionVirtual(float price, float quantity, Ticket ticket, Currency currency, bool buyOnce = false){
 			m_price = price;
 			m_currency = currency;
 			m_quantity = quantity;
@@ -77,9 +77,13 @@ namespace Market{
 			if(Store.GetInstance().Enough(Exchange,Price*Quantity)
 			   && Store.GetInstance().Give(Ticket, Quantity)
 			   && Store.GetInstance().Take(Exchange, Price*Quantity))
+			{
 				//Lanzar evento de exito
-			if(Success != null)
-				Success(this);
+				if(Success != null)
+					Success(this);
+			}
+			else if(Fail != null)
+				Fail(this);
 		}
 
 		#endregion

@@ -55,7 +55,7 @@ public static class Prefabs
 		Player player = Footballer("Player " + team, new Vector3(0.5f, 1.85f, 0.3f), accessories);
 		player.m_tacticalPosition = PlayerPosition.Wall;
 		player.m_range = 12f;
-		player.m_reaction = 0.4f;
+		player.m_reaction = 0.6f;
 		player.m_jump = true;
 		costume.player = new GameObject[] { Build.Prefab(player.gameObject) };
 

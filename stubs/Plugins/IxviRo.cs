@@ -36,27 +36,25 @@ namespace AlbeTix.IxviRo {
 			if(!string.IsNullOrEmpty(ads) && CrossPromotionManager.GetInstance() != null) {
 				CrossPromotionManager.GetInstance().SetAds(ads);
 			}
+			Report(listener => listener.onAdLoadClosed());
+		}
+
+		private void Report(System.Action<IBXListener> closed) {
 			foreach(IBXListener listener in new List<IBXListener>(m_listeners)) {
-				listener.onAdLoadClosed();
+				closed(listener);
 			}
 		}
 
 		public void OnLose() {
-			foreach(IBXListener listener in new List<IBXListener>(m_listeners)) {
-				listener.onAdLoseClosed();
-			}
+			Report(listener => listener.onAdLoseClosed());
 		}
 
 		public void OnExitGame() {
-			foreach(IBXListener listener in new List<IBXListener>(m_listeners)) {
-				listener.onAdExitClosed();
-			}
+			Report(listener => listener.onAdExitClosed());
 		}
 
 		public void ShowRewardedAd() {
-			foreach(IBXListener listener in new List<IBXListener>(m_listeners)) {
-				listener.onAdRewardedClosed();
-			}
+			Report(listener => listener.onAdRewardedClosed());
 		}
 
 		public bool IsRewardedAdAvailableToShow() {

@@ -13,7 +13,6 @@ namespace UnityEngine {
 
 	public sealed class Animation : Behaviour {
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		[NonSerialized] bool m_playing;
 		[NonSerialized] float m_time;
 
@@ -41,7 +40,7 @@ namespace UnityEngine {
 		}
 
 		internal override void EngineEnable() {
-			if(playAutomatically) Play();
+			Play();
 		}
 
 		internal override void EngineDisable() {
@@ -60,9 +59,7 @@ namespace UnityEngine {
 		public float speed = 1;
 		[NonSerialized] int m_state;
 
-		public void Play(int stateNameHash) { Play(stateNameHash, -1); }
-
-		public void Play(int stateNameHash, int layer) { m_state = stateNameHash; }
+		public void Play(int stateNameHash) { m_state = stateNameHash; }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) {
 			AnimatorStateInfo info = new AnimatorStateInfo();

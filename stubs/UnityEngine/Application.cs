@@ -44,42 +44,23 @@ namespace UnityEngine {
 		}
 	}
 
-	// Kept in playerprefs.txt in the save folder: one "type key value" line each, key and value escaped.
+	// Kept in playerprefs.txt in the save folder: one "key value" line each, the key escaped.
 	public static class PlayerPrefs {
-		static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
+		static readonly Dictionary<string, int> s_values = new Dictionary<string, int>();
 
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) {
-			object v;
-			return s_values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
+			int v;
+			return s_values.TryGetValue(key, out v) ? v : defaultValue;
 		}
 		public static void SetInt(string key, int value) { s_values[key] = value; }
 
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) {
-			object v;
-			return s_values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-		}
-		public static void SetFloat(string key, float value) { s_values[key] = value; }
-
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) {
-			object v;
-			return s_values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
-		}
-		public static void SetString(string key, string value) { s_values[key] = value; }
-
-		public static bool HasKey(string key) { return s_values.ContainsKey(key); }
-		public static void DeleteKey(string key) { s_values.Remove(key); }
-
 		public static void Save() {
 			List<string> lines = new List<string>();
-			foreach(KeyValuePair<string, object> pair in s_values) {
-				string type = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
-				string value = pair.Value is float ? ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
-				lines.Add(type + " " + Uri.EscapeDataString(pair.Key) + " " + Uri.EscapeDataString(value));
+			foreach(KeyValuePair<string, int> pair in s_values) {
+				lines.Add(Uri.EscapeDataString(pair.Key) + " " + pair.Value.ToString(CultureInfo.InvariantCulture));
 			}
 			File.WriteAllLines(FilePath, lines);
 		}
@@ -89,12 +70,7 @@ namespace UnityEngine {
 			if(!File.Exists(FilePath)) return;
 			foreach(string line in File.ReadAllLines(FilePath)) {
 				string[] parts = line.Split(' ');
-				if(parts.Length != 3) continue;
-				string key = Uri.UnescapeDataString(parts[1]);
-				string value = Uri.UnescapeDataString(parts[2]);
-				if(parts[0] == "i") s_values[key] = int.Parse(value, CultureInfo.InvariantCulture);
-				else if(parts[0] == "f") s_values[key] = float.Parse(value, CultureInfo.InvariantCulture);
-				else s_values[key] = value;
+				if(parts.Length == 2) s_values[Uri.UnescapeDataString(parts[0])] = int.Parse(parts[1], CultureInfo.InvariantCulture);
 			}
 		}
 	}

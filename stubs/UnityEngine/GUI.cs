@@ -8,17 +8,10 @@ namespace UnityEngine {
 	}
 
 	public class Texture : Object {
-		public int width { get; set; }
-		public int height { get; set; }
 	}
 
 	public sealed class Texture2D : Texture {
 		internal byte[] bytes;
-
-		public Texture2D(int width, int height) {
-			this.width = width;
-			this.height = height;
-		}
 	}
 
 	public class GUIElement : Behaviour {
@@ -56,7 +49,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public bool orthographic { get { return m_orthographic; } set { m_orthographic = value; } }
 		public bool isOrthoGraphic { get { return m_orthographic; } set { m_orthographic = value; } }
 
 		// The viewport's width over its height unless set.

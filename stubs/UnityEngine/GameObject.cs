@@ -97,14 +97,6 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public T[] GetComponents<T>() where T : Component {
-			List<T> found = new List<T>();
-			foreach(Component c in components) {
-				if(c is T) found.Add((T)c);
-			}
-			return found.ToArray();
-		}
-
 		// This object's and its children's, active objects only.
 		public T[] GetComponentsInChildren<T>() where T : Component {
 			List<T> found = new List<T>();

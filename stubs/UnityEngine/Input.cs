@@ -30,7 +30,6 @@ namespace UnityEngine {
 		static List<KeyCode> s_keys = new List<KeyCode>();
 
 		public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
-		public static int touchCount { get { return s_touches.Length; } }
 
 		public static bool GetKeyUp(KeyCode key) { return s_keys.Contains(key); }
 

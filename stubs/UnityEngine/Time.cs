@@ -12,9 +12,7 @@ namespace UnityEngine {
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get { return delta; } }
 		public static float fixedDeltaTime { get; set; }
-		public static float unscaledTime { get { return (float)unscaledNow; } }
 		public static float unscaledDeltaTime { get { return unscaledDelta; } }
-		public static float realtimeSinceStartup { get { return (float)unscaledNow; } }
 		public static float timeScale { get { return s_timeScale; } set { s_timeScale = value; } }
 
 		static Time() {

@@ -15,11 +15,6 @@ namespace UnityEngine {
 		public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
 		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
 
-		public Vector3 localEulerAngles {
-			get { return m_localRotation.eulerAngles; }
-			set { m_localRotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 position {
 			get { return (object)m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition); }
 			set { m_localPosition = (object)m_parent == null ? value : m_parent.InverseTransformPoint(value); }
@@ -40,8 +35,6 @@ namespace UnityEngine {
 		}
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		// Setting it keeps the world position, rotation and scale, as Unity does.
 		public Transform parent {
@@ -62,7 +55,6 @@ namespace UnityEngine {
 		}
 
 		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 

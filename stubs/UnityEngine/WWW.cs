@@ -2,7 +2,6 @@
 using System;
 using System.IO;
 using System.Net.Http;
-using System.Text;
 
 namespace UnityEngine {
 
@@ -25,15 +24,12 @@ namespace UnityEngine {
 			}
 		}
 
-		public bool isDone { get { return true; } }
 		// Null on success.
 		public string error { get { return m_error; } }
-		public byte[] bytes { get { return m_bytes; } }
-		public string text { get { return Encoding.UTF8.GetString(m_bytes); } }
 
 		public Texture2D texture {
 			get {
-				Texture2D texture = new Texture2D(2, 2);
+				Texture2D texture = new Texture2D();
 				texture.bytes = m_bytes;
 				return texture;
 			}

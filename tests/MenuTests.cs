@@ -64,6 +64,17 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void LeavingWithTheBubbleOpenLetsTheNextVisitsFirstBackQuit()
+	{
+		string save = Directory.CreateTempSubdirectory("menu-test-").FullName;
+		Play.Start(save, "cross_promotion=1#" + Image(save, "b") + "#https://b.example");
+		Assert.Contains("Bubble", Play.Run("wait 6"));
+		Assert.DoesNotContain("Bubble", Play.Run("tap Play", "back"));
+		Play.Run("back");
+		Assert.True(Host.QuitRequested);
+	}
+
+	[Fact]
 	public void AdsBeforeAListFaultStayAndDownloadedOnesAreHandedOutOnceInOrder()
 	{
 		string save = Play.Start();

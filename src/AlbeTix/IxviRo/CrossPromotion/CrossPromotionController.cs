@@ -4,7 +4,7 @@ namespace AlbeTix.IxviRo.CrossPromotion
 {
 	/// <summary>
 	/// The cross-promotion bubble: image and button sit on a child object that is shown while an ad
-	/// is on screen.
+	/// is on screen. Bubble mode ends when the bubble closes or leaves with its level.
 	/// </summary>
 	public class CrossPromotionController : MonoBehaviour {
 
@@ -46,6 +46,14 @@ namespace AlbeTix.IxviRo.CrossPromotion
 		public void OnBackgroundRelease()
 		{
 			CrossPromotionManager.GetInstance().isInBubbleMode = false;
+		}
+
+		void OnDestroy()
+		{
+			if(m_ad != null)
+			{
+				OnBackgroundRelease();
+			}
 		}
 	}
 }

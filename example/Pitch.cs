@@ -19,7 +19,7 @@ public static class Pitch
 		Build.Prefab(game.m_win.gameObject);
 
 		// Across the ball's path 4 m in front of it, wide and tall enough for every kick.
-		TutorialPhase phase = Prefabs.Box(Build.Object("Tutorial Phase", null, new Vector3(0, 5, -16)), new Vector3(40, 10, 0.5f), true).gameObject.AddComponent<TutorialPhase>();
+		TutorialPhase phase = Prefabs.Box(Build.Object("Tutorial Phase", null, new Vector3(0, 5, -16)), new Vector3(90, 10, 0.5f), true).gameObject.AddComponent<TutorialPhase>();
 		phase.m_animationFirst = Build.Prefab(Prefabs.Panel("Hint Kick", "Hint", "Swipe up from the ball to kick it"));
 		phase.m_animationSecond = Build.Prefab(Prefabs.Panel("Hint Release", "Hint", "Swipe again to let the ball fly on"));
 		Build.Set(phase, "m_minimunDrag", 0.1f);

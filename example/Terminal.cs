@@ -40,10 +40,14 @@ public static class Terminal
 				Press(point, Vector2.zero, TouchPhase.Ended);
 				break;
 			case "swipe":
-				if(numbers == null || numbers.Length < 4 || numbers.Length > 5) {
-					return "usage: swipe X0 Y0 X1 Y1 [SECONDS]";
+				if(numbers == null || numbers.Length < 4 || numbers.Length > 7) {
+					return "usage: swipe X0 Y0 [XM YM] X1 Y1 [SECONDS]";
 				}
-				Swipe(new Vector2(numbers[0], numbers[1]), new Vector2(numbers[2], numbers[3]), numbers.Length == 5 ? numbers[4] : 0.2f);
+				int end = numbers.Length < 6 ? 2 : 4;
+				Vector2 from = new Vector2(numbers[0], numbers[1]);
+				Vector2 to = new Vector2(numbers[end], numbers[end + 1]);
+				Vector2 middle = end == 4 ? new Vector2(numbers[2], numbers[3]) : (from + to) * 0.5f;
+				Swipe(from, middle, to, numbers.Length == end + 3 ? numbers[end + 2] : 0.2f);
 				break;
 			case "back":
 				Host.KeyUp(KeyCode.Escape);
@@ -117,14 +121,17 @@ public static class Terminal
 		return numbers;
 	}
 
-	// Began at the start, a Moved sample along the line each frame up to the end, then Ended there.
-	static void Swipe(Vector2 from, Vector2 to, float seconds)
+	// Began at the start, a Moved sample each frame along the quadratic curve through the middle up to the end
+	// (a straight line when the middle is halfway), then Ended there.
+	static void Swipe(Vector2 from, Vector2 middle, Vector2 to, float seconds)
 	{
 		int frames = Mathf.Max(1, Mathf.CeilToInt(seconds / Host.FrameTime - 0.001f));
+		Vector2 control = middle * 2f - (from + to) * 0.5f;
 		Press(from, Vector2.zero, TouchPhase.Began);
 		Vector2 previous = from;
 		for(int i = 1; i <= frames; i++) {
-			Vector2 point = from + (to - from) * ((float)i / frames);
+			float t = (float)i / frames;
+			Vector2 point = from * ((1 - t) * (1 - t)) + control * (2 * (1 - t) * t) + to * (t * t);
 			Press(point, point - previous, TouchPhase.Moved);
 			previous = point;
 		}

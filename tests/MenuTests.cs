@@ -94,6 +94,20 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ACallbackThatAsksForTheNextAdGetsItWhenItsImageArrives()
+	{
+		string save = Play.Start();
+		CrossPromotionManager ads = CrossPromotionManager.GetInstance();
+		ads.SetAds("2#" + Image(save, "a") + "#la#" + Image(save, "b") + "#lb");
+		List<string> links = new List<string>();
+		CrossPromotionManager.GetNextAdDelegate next = null;
+		next = ad => { links.Add(ad.Link); ads.GetNextAd(next); };
+		ads.GetNextAd(next);
+		Play.Run("wait 0.1");
+		Assert.Equal(new string[] { "la", "lb" }, links);
+	}
+
+	[Fact]
 	public void ModeMenuSetsTheModeAndOpensTeamsTutorialOrMainMenu()
 	{
 		Play.Start();

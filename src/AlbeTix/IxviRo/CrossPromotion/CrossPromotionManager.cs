@@ -137,7 +137,8 @@ namespace AlbeTix.IxviRo.CrossPromotion
 		}
 		
 		/// <summary>
-		/// Each ad is handed out once, in order, and the callback is cleared after one delivery.
+		/// Each ad is handed out once, in order, and the callback is cleared before its one delivery,
+		/// so it may ask for the next ad.
 		/// Only RestartAdSequence rewinds.
 		/// </summary>
 		private void GetNextAd(){
@@ -149,8 +150,9 @@ namespace AlbeTix.IxviRo.CrossPromotion
 				_currentIndex ++;
 				
 
-				_getNextAdCallback(_adsList[currentIndexToSend]);
+				GetNextAdDelegate callback = _getNextAdCallback;
 				_getNextAdCallback = null;
+				callback(_adsList[currentIndexToSend]);
 			}
 		}
 		

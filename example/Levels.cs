@@ -176,9 +176,9 @@ public static class Levels
 		menu.m_powerupBuy = BuyToggle("Powerup", powerups, out menu.m_powerupBuyEnabled, out menu.m_powerupBuyVirtual);
 
 		menu.m_unlockAll = Build.Toggle("Unlock All", root, "Unlock All", "Unlock All Bought");
-		menu.m_unlockAllEnabled = menu.m_unlockAll.Current;
+		menu.m_unlockAllEnabled = menu.m_unlockAll.transform.FindChild("Unlock All").GetComponent<Button>();
 		menu.m_removeAds = Build.Toggle("Remove Ads", root, "Remove Ads", "Remove Ads Bought");
-		menu.m_removeAdsEnabled = menu.m_removeAds.Current;
+		menu.m_removeAdsEnabled = menu.m_removeAds.transform.FindChild("Remove Ads").GetComponent<Button>();
 		menu.m_praIndicator = Build.Object("Ads Indicator", root);
 		menu.m_praIndicator.AddComponent<GUITexture>();
 
@@ -215,8 +215,9 @@ public static class Levels
 	static ToggleButton BuyToggle(string name, ScrollContainer scroll, out Button iap, out Button coins)
 	{
 		ToggleButton toggle = Build.Toggle(name + " Buy", null, name + " Offer", name + " Bought");
-		iap = Build.Button(name + " Buy IAP", toggle.Current.transform);
-		coins = Build.Button(name + " Buy Coins", toggle.Current.transform);
+		Transform offer = toggle.transform.FindChild(name + " Offer");
+		iap = Build.Button(name + " Buy IAP", offer);
+		coins = Build.Button(name + " Buy Coins", offer);
 		Build.Set(scroll, "m_buy", toggle);
 		return toggle;
 	}

@@ -57,9 +57,10 @@ public class MenuMain : MonoBehaviour, AlbeTix.IxviRo.IBXListener {
 
   void OnDestroy()
   {
-    AlbeTix.IxviRo.IxviRo.GetInstance().RemoveListener(this);
-    if (AlbeTix.IxviRo.IxviRo.GetInstance() != null)
+    if (AlbeTix.IxviRo.IxviRo.GetInstance() != null) {
+      AlbeTix.IxviRo.IxviRo.GetInstance().RemoveListener(this);
       AlbeTix.IxviRo.IxviRo.GetInstance().HideGooglePlus();
+    }
   }
 
   void ShowMainMenu() {

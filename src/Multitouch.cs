@@ -58,9 +58,8 @@ public class DragInfo {
 
 	public override int GetHashCode ()
 	{
-		// This hash is reference-based while Equals compares values, so two equal samples can land
-		// in different buckets of a hash set or dictionary.
-		return base.GetHashCode ();
+		// Only the times, which Equals compares exactly, so equal samples share a hash.
+		return m_elapsedTime.GetHashCode () ^ m_realTime.GetHashCode ();
 	}
 	
 }

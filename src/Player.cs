@@ -319,7 +319,7 @@ public class Player : MonoBehaviour
                         }
                         else
                         {
-                            AnimatorController.Play(m_animInterceptRM);
+                            AnimatorController.Play(m_animInterceptRD);
                         }
                     }
                     else
@@ -363,7 +363,7 @@ public class Player : MonoBehaviour
                         }
                         else
                         {
-                            AnimatorController.Play(m_animInterceptLM);
+                            AnimatorController.Play(m_animInterceptLD);
                         }
                     }
                     else

@@ -62,8 +62,8 @@ public class TargetSpawner : MonoBehaviour
 				j++;
 			}while (Intersects(clon, go) && j < 16);
 
-			// When j reaches 16 the clone is destroyed and its slot stays null.
-			if ( j == 16)
+			// When the last try still overlaps, the clone is destroyed and its slot stays null.
+			if (Intersects(clon, go))
 			{
 				Destroy(clon);
 			}

@@ -63,6 +63,7 @@ public class TimeAttackM : TargetMBehaviour {
 					if (IxviRo.GetInstance ().IsRewardedAdAvailableToShow ())
 					{
 						m_continueUInstance = (GameObject)Instantiate(m_continueUIPRFB);
+						TimeEnabled = false;
 						// -1 marks the run as expired; GameUpdate then keeps the ball undraggable
 						// while time is disabled and at or below -1.
 						SetTime (-1.0f);
@@ -143,8 +144,8 @@ public class TimeAttackM : TargetMBehaviour {
 			MenuGameOver gameOverMenu = obj.GetComponent<MenuGameOver> ();
 			gameOverMenu.DisplayHighScore (HighScore);
 			gameOverMenu.DisplayScore (Score);
-            // m_hud is used without a null check here, unlike in SetTime.
-            m_hud.gameObject.SetActive(false);
+            if (m_hud != null)
+                m_hud.gameObject.SetActive(false);
         }
 	}
 	
@@ -173,6 +174,7 @@ public class TimeAttackM : TargetMBehaviour {
         base.Continue();
         // A continue restarts the clock at a fixed 30 seconds, whatever time was set at start.
         SetTime(30.0f);
+        TimeEnabled = true;
     }
 
     public override void notContinue()

@@ -11,7 +11,7 @@ public class ToggleButton : MonoBehaviour {
 	[SerializeField]
 	private List<Button> m_objects;
 	
-	private int m_selected;
+	private int m_selected = -1;
 	private bool m_clickToggleEnabled;
 	
 	public event ClickHandler Click;
@@ -28,8 +28,7 @@ public class ToggleButton : MonoBehaviour {
 	
 	public Button Current {
 		get {
-			// m_selected never drops below 0 in the shown code, so this holds whenever the list is
-			// not empty; with an empty list, Start throws.
+			// Null until the first toggle; with an empty list, Start leaves it null.
 			if(CurrentIndex > -1) {
 				return m_objects[CurrentIndex];
 			}

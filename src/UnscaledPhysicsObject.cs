@@ -269,9 +269,9 @@ public class UnscaledPhysicsObject : MonoBehaviour
 								bool completedTask= false;
 								
 								if(ray.direction!=Vector3.zero){
-									// Directions are tried in the order right, down, left, up. The
-									// loop stops at the first ray that hits this box, while the
-									// origin stays at the first one.
+									// Directions are tried in the order right, down, left, up, each
+									// from the opposite side of the circle. The loop stops at the
+									// first ray that hits this box.
 									for (int i=0; i<4 && !completedTask;i++){
 										RaycastHit2D[] hits = Physics2D.RaycastAll((Vector2)ray.origin, (Vector2)ray.direction,r*2,1<<collid.gameObject.layer);
 										foreach(RaycastHit2D hit in hits){
@@ -289,6 +289,7 @@ public class UnscaledPhysicsObject : MonoBehaviour
 										}else if( i==2){
 											ray.direction= Vector3.up;
 										}
+										ray.origin= mscenter-ray.direction*r;
 									}
 									if(!completedTask){
 										//no ray hit the box, forward used for now

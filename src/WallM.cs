@@ -136,7 +136,8 @@ public class WallM : TargetMBehaviour {
 			MenuGameOver gameOverMenu = obj.GetComponent<MenuGameOver> ();
 			gameOverMenu.DisplayHighScore (HighScore);
 			gameOverMenu.DisplayScore (Score);
-            m_hud.gameObject.SetActive(false);
+            if (m_hud != null)
+                m_hud.gameObject.SetActive(false);
         }
 	}
 
@@ -160,8 +161,8 @@ public class WallM : TargetMBehaviour {
         base.Continue();
         // A continue always resets to 10 balls.
         SetBalls(10);
-        // m_hud is used without a null check here.
-        m_hud.DisplayBall(m_ballsLeft);
+        if (m_hud != null)
+            m_hud.DisplayBall(m_ballsLeft);
     }
 
     public override void notContinue()

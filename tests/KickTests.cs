@@ -112,6 +112,16 @@ public class KickTests
 	}
 
 	[Fact]
+	public void ALowShotShortOfTheKeepersReachMakesHimDiveDownToThatSide()
+	{
+		Play.Mode("Shootout");
+		Play.Run("wait 1", "swipe 480 100 440 260", "wait 1.5");
+		Assert.Equal(Animator.StringToHash("Base Layer.Intercept Right Down"), State(Find("Goal Keeper")));
+		Play.Run("wait 2", "swipe 480 100 520 260", "wait 1.5");
+		Assert.Equal(Animator.StringToHash("Base Layer.Intercept Left Down"), State(Find("Goal Keeper")));
+	}
+
+	[Fact]
 	public void WallModeCountsBallsAndScoresThenOffersAContinueAndPaysTwoCoinsPer100Points()
 	{
 		Assert.Contains("Balls: 5", Play.Mode("Wall"));

@@ -186,11 +186,14 @@ public class SceneTests
 		Play.Mode("Time Attack");
 		Assert.EndsWith("buttons: Continue, Skip", Play.Run("wait 64"));
 		Assert.Null(Object.FindObjectOfType<DraggingPhysics>());
+		Assert.False(Object.FindObjectOfType<Game>().ball.DragEnabled);
 		string screen = Play.Run("tap Continue");
 		Assert.InRange(Clock(screen), 29, 30);
 		Assert.EndsWith("buttons: Pause", screen);
 		Aside();
-		Assert.Contains("Score: 100", Play.Run(Kick, "wait 1"));
+		screen = Play.Run(Kick, "wait 1");
+		Assert.Contains("Score: 100", screen);
+		Assert.Equal(33, Clock(screen));
 	}
 
 	[Fact]
@@ -368,5 +371,22 @@ public class SceneTests
 		Assert.Equal(new[] { "Enter", "Stay", "Exit" }, mover.GetComponent<Contacts>().seen);
 		Assert.Equal(new[] { "Enter", "Stay", "Exit" }, still.GetComponent<Contacts>().seen);
 		Assert.Empty(kinematic.GetComponent<Contacts>().seen);
+	}
+
+	[Fact]
+	public void AnUnscaledCircleOverlappingABoxFromAboveMeetsItsTopBelowItsCentre()
+	{
+		Play.Start();
+		GameObject box = new GameObject("Box");
+		box.AddComponent<BoxCollider2D>();
+		UnscaledPhysicsObject boxObject = box.AddComponent<UnscaledPhysicsObject>();
+		GameObject circle = new GameObject("Circle");
+		circle.transform.position = new Vector3(0.2f, 0.8f, 0);
+		circle.AddComponent<CircleCollider2D>();
+		UnscaledPhysicsObject ball = circle.AddComponent<UnscaledPhysicsObject>();
+		ball.Is3D = false;
+		UnscaledCollision contact = ball.CheckCollision(new List<UnscaledPhysicsObject> { boxObject })[0];
+		Assert.True((contact.point - new Vector3(0.2f, 0.5f, 0)).magnitude < 0.001f);
+		Assert.Equal(Vector3.up, contact.normal);
 	}
 }

@@ -114,6 +114,7 @@ namespace Market{
             m_tickets.Add(m_unlockall);
             #endif
             m_receivedCoinsDate = DateTime.Now;
+            m_initialized = true;
             Read();
 
             TeamTicket firstTeam = FindTeam (m_defaultTeam);
@@ -123,8 +124,6 @@ namespace Market{
 
             m_team = firstTeam;
             m_oponent = firstTeam;
-
-            m_initialized = true;
         }
 
         private void OnEnable(){
@@ -281,7 +280,7 @@ namespace Market{
 
             ticket.Quantity -= quantity;
 
-            if (ticket.Quantity <= 0 && IsEquipped(ticket))
+            if (ticket.Quantity <= 0 && ticket.Equipped)
                 Unequip(ticket);
 
             return true;

@@ -271,12 +271,13 @@ public class UnscaledPhysicsObject : MonoBehaviour
 								if(ray.direction!=Vector3.zero){
 									// Directions are tried in the order right, down, left, up, each
 									// from the opposite side of the circle. The loop stops at the
-									// first ray that hits this box.
+									// first ray that hits this box from outside; a ray that starts
+									// inside it hits at distance 0 and is passed over.
 									for (int i=0; i<4 && !completedTask;i++){
 										RaycastHit2D[] hits = Physics2D.RaycastAll((Vector2)ray.origin, (Vector2)ray.direction,r*2,1<<collid.gameObject.layer);
 										foreach(RaycastHit2D hit in hits){
 											//check this is the collider hit :S
-											if(hit.collider == collid){
+											if(hit.collider == collid && hit.distance>0){
 												collisionList.Add(new UnscaledCollision(hit.point,hit.normal,uPhysicsObject,this));
 												completedTask= true;
 												break;

@@ -374,19 +374,26 @@ public class SceneTests
 	}
 
 	[Fact]
-	public void AnUnscaledCircleOverlappingABoxFromAboveMeetsItsTopBelowItsCentre()
+	public void AnUnscaledCircleOverlappingABoxFromAboveBelowOrTheRightMeetsTheFaceItOverlaps()
 	{
 		Play.Start();
 		GameObject box = new GameObject("Box");
 		box.AddComponent<BoxCollider2D>();
 		UnscaledPhysicsObject boxObject = box.AddComponent<UnscaledPhysicsObject>();
 		GameObject circle = new GameObject("Circle");
-		circle.transform.position = new Vector3(0.2f, 0.8f, 0);
 		circle.AddComponent<CircleCollider2D>();
 		UnscaledPhysicsObject ball = circle.AddComponent<UnscaledPhysicsObject>();
 		ball.Is3D = false;
-		UnscaledCollision contact = ball.CheckCollision(new List<UnscaledPhysicsObject> { boxObject })[0];
-		Assert.True((contact.point - new Vector3(0.2f, 0.5f, 0)).magnitude < 0.001f);
-		Assert.Equal(Vector3.up, contact.normal);
+		// From below and from the right, a ray that starts inside the box must not stop the search.
+		Vector3[] centres = { new Vector3(0.2f, 0.8f, 0), new Vector3(0.2f, -0.8f, 0), new Vector3(0.8f, 0.2f, 0) };
+		Vector3[] points = { new Vector3(0.2f, 0.5f, 0), new Vector3(0.2f, -0.5f, 0), new Vector3(0.5f, 0.2f, 0) };
+		Vector3[] normals = { Vector3.up, Vector3.down, Vector3.right };
+		for (int i = 0; i < centres.Length; i++)
+		{
+			circle.transform.position = centres[i];
+			UnscaledCollision contact = ball.CheckCollision(new List<UnscaledPhysicsObject> { boxObject })[0];
+			Assert.True((contact.point - points[i]).magnitude < 0.001f, "point " + i + ": " + contact.point);
+			Assert.Equal(normals[i], contact.normal);
+		}
 	}
 }

@@ -50,10 +50,10 @@ namespace Market{
 
 		public Ticket Ticket{
 			get{
-				return m_ticket as Ticket;
+				return m_ticket;
 			}
 			set{
-                m_ticket = value as Ticket;
+                m_ticket = value;
 			}
 		}
 

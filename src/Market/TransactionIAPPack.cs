@@ -78,11 +78,11 @@ namespace Market
         {
             get
             {
-                return m_ticket as Ticket;
+                return m_ticket;
             }
             set
             {
-                m_ticket = value as Ticket;
+                m_ticket = value;
             }
         }
 
@@ -90,7 +90,7 @@ namespace Market
         {
             get
             {
-                return m_items as ITransaction[];
+                return m_items;
             }
         }
 
